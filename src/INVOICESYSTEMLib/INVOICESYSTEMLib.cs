@@ -155,4 +155,22 @@ namespace INVOICESYSTEMLib
 			set;
 		}
 	}
+
+#if !NO_ONLY_SUPPORTED_ON_VISTA
+	[TypeIdentifier()]
+#endif
+	[Guid("21F0E11E-3C4B-4EFB-B7FF-1410C469BB7A")]
+	[ComImport]
+	public interface IInvoice : IPayTaxDoc, ORDERSERVERLib.ITaxDoc, PRESISTENTCOMLib.ISharePersistObj
+	{
+	}
+
+#if !NO_ONLY_SUPPORTED_ON_VISTA
+	[TypeIdentifier()]
+#endif
+	[Guid("25E8BB26-5288-4130-9DF0-2D114ECC9560")]
+	[ComImport]
+	public interface IServiceInvoice : IPayTaxDoc, ORDERSERVERLib.ITaxDoc, PRESISTENTCOMLib.ISharePersistObj
+	{
+	}
 }

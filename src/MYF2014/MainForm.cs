@@ -65,8 +65,8 @@ namespace MYF2014
         {
             XMLHeaderCreate();
 
-            IPsetItemCol taxDocs = Sale.GetTaxDocs(FromDate, ToDate, 1, new Guid("00000000-0000-0000-C000-000000000046"));
-            IPsetItemCol taxDocsPur = Sale.GetTaxDocs(FromDate, ToDate, 0, new Guid("00000000-0000-0000-C000-000000000046"));
+            IPsetItemCol taxDocs = Sale.GetTaxDocs(FromDate.Value, ToDate.Value, 1, new Guid("00000000-0000-0000-C000-000000000046"));
+            IPsetItemCol taxDocsPur = Sale.GetTaxDocs(FromDate.Value, ToDate.Value, 0, new Guid("00000000-0000-0000-C000-000000000046"));
             Int32 allDocs = taxDocs.Count();
             Int32 allDocsPur = taxDocsPur.Count();
             ClearDictionaries();
@@ -121,12 +121,10 @@ namespace MYF2014
             {
                 bool fiscalWritten = false;
 
-                LastValidDate = taxDoc.TaxDocDate;
-
                 // Documents arrive sorted by date, so a month/year change happens once per month.
                 // That is when the finished month is flushed and a new package is started. The
-                // flush must run before month and year are overwritten.
-                if (month != LastValidDate.Month || year != LastValidDate.Year)
+                // flush must run before month, year and LastValidDate are overwritten.
+                if (month != taxDoc.TaxDocDate.Month || year != taxDoc.TaxDocDate.Year)
                 {
                     // The first document has no earlier package to flush. Month and year stay 0
                     // until then.
@@ -135,8 +133,8 @@ namespace MYF2014
                         AddTotals(packageNode);
                     }
 
-                    month = LastValidDate.Month;
-                    year = LastValidDate.Year;
+                    month = taxDoc.TaxDocDate.Month;
+                    year = taxDoc.TaxDocDate.Year;
 
                     // Every package has branch "0" and the actor_afm read at load time. AddTotals
                     // replaces xmlDoc after each month, so each document holds exactly one
@@ -156,6 +154,8 @@ namespace MYF2014
                         packageNode.AppendChild(revenueInvoices);
                     }
                 }
+
+                LastValidDate = taxDoc.TaxDocDate;
 
                 IPayTaxDoc payTaxDoc = taxDoc as IPayTaxDoc;
 
@@ -920,8 +920,8 @@ namespace MYF2014
         private void MainForm_Load(object sender, EventArgs e)
         {
             // The default range is the last 30 days up to today.
-            FromDate.Text = (DateTime.Now.Date - TimeSpan.FromDays(30)).ToShortDateString();
-            ToDate.Text = DateTime.Now.Date.ToShortDateString();
+            FromDate.Value = DateTime.Now.Date - TimeSpan.FromDays(30);
+            ToDate.Value = DateTime.Now.Date;
 
             //Assign Sale
             IPersistentSet persistent = new SalesDepartmentFactory() as IPersistentSet;
@@ -1039,7 +1039,7 @@ namespace MYF2014
             byte[] data = Encoding.Unicode.GetBytes(doc.OuterXml);
             data = Compress(data);
 
-            string url = "https://www1.gsis.gr/myf/oltp/api/post/file";
+            string url = Environment.GetEnvironmentVariable("MYF_SERVICE_URL") ?? "https://www1.gsis.gr/myf/oltp/api/post/file";
             string nameAndpass = user.Text + ":" + password.Text;
 
             // The boundary is made from the current tick count in hex, so it changes from one

@@ -44,7 +44,7 @@ namespace ORDERSERVERLib
 		ORDERSERVERLib.IFinanceParty GetFinanceParty();
 
 		[DispId(22)]
-		object TaxDocDate
+		dynamic TaxDocDate
 		{
 			[return: MarshalAs(UnmanagedType.Struct)]
 			get;
@@ -99,5 +99,21 @@ namespace ORDERSERVERLib
 			[param: In]
 			set;
 		}
+	}
+
+#if !NO_ONLY_SUPPORTED_ON_VISTA
+	[TypeIdentifier()]
+#endif
+	[Guid("92C0A3A3-9F0E-4A55-8EB4-AD3E5826BCBB")]
+	[ComImport]
+	public interface ISalesDepartment : PRESISTENTCOMLib.ISharePersistObj
+	{
+		[DispId(1)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		PRESISTENTCOMLib.IPsetItemCol GetTaxDocs([In] DateTime fromDate, [In] DateTime toDate, [In] int forSale, [In] Guid riid);
+
+		[DispId(2)]
+		[return: MarshalAs(UnmanagedType.Interface)]
+		PRESISTENTCOMLib.IPsetItemCol FindSupplier([In] [MarshalAs(UnmanagedType.BStr)] string whereClause);
 	}
 }

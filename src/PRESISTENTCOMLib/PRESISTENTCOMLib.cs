@@ -29,4 +29,13 @@ namespace PRESISTENTCOMLib
 		[DispId(2)]
 		int Count();
 	}
+
+#if !NO_ONLY_SUPPORTED_ON_VISTA
+	[TypeIdentifier()]
+#endif
+	[Guid("FAFF1859-F641-4C12-8B97-37CD4B916037")]
+	[ComImport]
+	public interface ISharePersistObj
+	{
+	}
 }
