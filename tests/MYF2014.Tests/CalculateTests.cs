@@ -90,7 +90,7 @@ namespace MYF2014.Tests
                 "Τιμολόγια Χρεωστικά|800000001|2|1860|360",
                 "Τιμολόγια Πιστωτικά|800000001|1|124|24",
                 "Λιανικές|receipt|2|" + string.Format("{0:N2}|{1:N2}", 93.0, 18.0),
-            }, list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))));
+            }, Rows(list));
         }
 
         [Fact]

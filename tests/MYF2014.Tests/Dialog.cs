@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
@@ -22,7 +23,7 @@ namespace MYF2014.Tests
 
         public static string Run(string taxDocs, Action<MainForm> job)
         {
-            string work = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string work = TempPath();
             Directory.CreateDirectory(Path.Combine(work, "c:"));
             Environment.CurrentDirectory = work;
             File.WriteAllText("host.xml", "<Host><Company TaxRegNum=\"" + OurAfm + "\" />" +
@@ -57,6 +58,17 @@ namespace MYF2014.Tests
             return string.Format(System.Globalization.CultureInfo.InvariantCulture,
                 "<TaxDoc kind=\"{0}\" Name=\"{1}\" Series=\"A\" TaxDocNumber=\"{2}\" TaxDocDate=\"{3}\" Total=\"{4}\" VatAmount=\"{5}\" ForSale=\"{6}\" {7}=\"{8}\" Canceled=\"{9}\" />",
                 kind, name, number, date, total, vat, forSale, forSale == 1 ? "client" : "supplier", party, canceled);
+        }
+
+        public static string TempPath()
+        {
+            return Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        }
+
+        /// <summary>The list's rows, each with its columns joined by "|".</summary>
+        public static string[] Rows(ListView list)
+        {
+            return list.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
         }
 
         public static T Get<T>(object owner, string field)

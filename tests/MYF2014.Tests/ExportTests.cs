@@ -12,7 +12,7 @@ namespace MYF2014.Tests
         [Fact]
         public void ExportComputesTheListAndWritesItsRowsUnderTheHeaders()
         {
-            string workbook = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xlsx");
+            string workbook = TempPath() + ".xlsx";
             string[] listRows = null;
             Run(Doc("Invoice", "ΤΔΑ", 101, "2026-10-05", 1240, 240, 1, "800000001") +
                 Doc("CreditInvoice", "ΠΙΣ", 3, "2026-10-20", 124, 24, 1, "800000002"),
@@ -32,8 +32,7 @@ namespace MYF2014.Tests
                     };
                     answer.Start();
                     Click(form, "ExportToExcelBtn_Click", "2026-10-01", "2026-10-31", false);
-                    listRows = Get<ListView>(form, "TaxDocList").Items.Cast<ListViewItem>()
-                        .Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text))).ToArray();
+                    listRows = Rows(Get<ListView>(form, "TaxDocList"));
                 });
 
             using (ExcelPackage excel = new ExcelPackage(new FileInfo(workbook)))

@@ -59,8 +59,8 @@ namespace MYF2014.Tests
         [Fact]
         public void TheServiceKeepsEachMonthsFileAndTheIdIsShown()
         {
-            string chosen = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            string received = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string chosen = TempPath();
+            string received = TempPath();
 
             string output = Upload("secret", chosen, received);
 
@@ -74,8 +74,8 @@ namespace MYF2014.Tests
         [Fact]
         public void AFileTheServiceRefusesIsSavedIntoTheChosenFolder()
         {
-            string chosen = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            string received = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string chosen = TempPath();
+            string received = TempPath();
 
             string output = Upload("wrong", chosen, received);
 
