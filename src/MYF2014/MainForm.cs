@@ -70,6 +70,7 @@ namespace MYF2014
             Int32 allDocs = taxDocs.Count();
             Int32 allDocsPur = taxDocsPur.Count();
             ClearDictionaries();
+            FilesToUpload.Clear();
 
             TaxDocList.Items.Clear();
             double testValue = 0;
@@ -351,8 +352,12 @@ namespace MYF2014
                 }
             }
 
-            // This flushes the final month, since no later month change will trigger it.
-            AddTotals(packageNode);
+            // This flushes the final month, since no later month change will trigger it. A range
+            // without documents has no month to flush.
+            if (packageNode != null)
+            {
+                AddTotals(packageNode);
+            }
         }
 
         /// <summary>
@@ -485,9 +490,9 @@ namespace MYF2014
         }
 
         /// <summary>
-        /// Writes the month's grouped sections into package, saves the document to the root of
-        /// drive C, and queues it for upload. It then starts a fresh document, so the next month
-        /// goes to its own file.
+        /// Writes the month's grouped sections into package, saves the document to the user's
+        /// Documents folder, and queues it for upload. It then starts a fresh document, so the next
+        /// month goes to its own file.
         /// </summary>
         private void AddTotals(XmlNode package)
         {
@@ -501,8 +506,9 @@ namespace MYF2014
 
                 // The file name is actor_afm, year and month joined by underscores. The month is
                 // not zero-padded, so month 3 gives "_3.xml".
-                xmlDoc.Save(String.Format(@"c:\{0}_{1}_{2}.xml", packageNode.Attributes["actor_afm"].Value,
-                                           packageNode.Attributes["year"].Value, packageNode.Attributes["month"].Value));
+                xmlDoc.Save(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),
+                                         String.Format(@"{0}_{1}_{2}.xml", packageNode.Attributes["actor_afm"].Value,
+                                           packageNode.Attributes["year"].Value, packageNode.Attributes["month"].Value)));
                 
                 // The saved document is kept in FilesToUpload. xmlDoc is then pointed at a new
                 // one, so later writes cannot touch a queued file.
@@ -513,7 +519,7 @@ namespace MYF2014
             }
 
             //RevenueTotals
-            if (InvoicesTotal.Count > 0)
+            if (InvoicesTotal.Count > 0 || CreditsTotal.Count > 0)
             {
                 XmlNode revenues = xmlDoc.CreateElement("groupedRevenues");
 
@@ -592,7 +598,7 @@ namespace MYF2014
             }
 
             //ReceiptTotals
-            if (ReceitpsTotal.Count > 0)
+            if (ReceitpsTotal.Count > 0 || CreditReceitpsTotal.Count > 0)
             {
                 XmlNode cashregisterNode = xmlDoc.CreateElement("groupedCashRegisters");
 
@@ -654,7 +660,7 @@ namespace MYF2014
                 }
             }
 
-            if (ExpensesInvoicesTotal.Count > 0)
+            if (ExpensesInvoicesTotal.Count > 0 || ExpensesCreditsTotal.Count > 0)
             {
                 XmlNode expenses = xmlDoc.CreateElement("groupedExpenses");
 
@@ -760,8 +766,9 @@ namespace MYF2014
             FillUpList();
             ClearDictionaries();
             XmlNode sePackageNode = xmlDoc.SelectSingleNode("//package");
-            xmlDoc.Save(String.Format(@"c:\{0}_{1}_{2}.xml", sePackageNode.Attributes["actor_afm"].Value,
-                                       sePackageNode.Attributes["year"].Value, sePackageNode.Attributes["month"].Value));
+            xmlDoc.Save(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments),
+                                     String.Format(@"{0}_{1}_{2}.xml", sePackageNode.Attributes["actor_afm"].Value,
+                                       sePackageNode.Attributes["year"].Value, sePackageNode.Attributes["month"].Value)));
             FilesToUpload.Add(xmlDoc);
             xmlDoc = null;
             XMLHeaderCreate();
@@ -1000,6 +1007,7 @@ namespace MYF2014
             }
 
             excel.Save();
+            excel.Dispose();
 
         }
 
@@ -1035,8 +1043,8 @@ namespace MYF2014
         /// </summary>
         private void SendFile(XmlDocument doc)
         {
-            // The XML is turned into UTF-16 bytes before being zipped.
-            byte[] data = Encoding.Unicode.GetBytes(doc.OuterXml);
+            // The XML is turned into UTF-8 bytes, as its declaration says, before being zipped.
+            byte[] data = Encoding.UTF8.GetBytes(doc.OuterXml);
             data = Compress(data);
 
             string url = Environment.GetEnvironmentVariable("MYF_SERVICE_URL") ?? "https://www1.gsis.gr/myf/oltp/api/post/file";
@@ -1067,11 +1075,6 @@ namespace MYF2014
 
             formDataStream.Write(boundarybytes, 0, boundarybytes.Length);
 
-            byte[] filedata = System.Text.Encoding.UTF8.GetBytes(data.ToString());
-            formDataStream.Write(filedata, 0, filedata.Length);
-
-            formDataStream.Write(boundarybytes, 0, boundarybytes.Length);
-
             string headerTemplate = "Content-Disposition: form-data; name=\"{0}\";filename=\"{1}\"\r\nContent-Type: {2}\r\n\r\n";
 
             XmlNode packageNode = doc.SelectSingleNode("//package");
@@ -1096,8 +1099,8 @@ namespace MYF2014
             // Response
             WebResponse webResponse = null;
             // Any exception, whether network, HTTP error or a malformed response, sends the
-            // document to the fallback save. Replies with a status other than OK or PROCESSING are
-            // neither logged nor saved.
+            // document to the fallback save. So does a reply with a status other than OK or
+            // PROCESSING, after that status is logged.
             try
             {
                 webResponse = request.GetResponse();
@@ -1117,10 +1120,20 @@ namespace MYF2014
                 {
                     Console.WriteLine("PROCESSING. ID: " + responseXml.Element("result").Element("id").Value);
                 }
+                else
+                {
+                    Console.WriteLine(responseXml.Element("result").Element("status").Value);
+                    doc.Save(FileFolder.Text + "\\" + fileName);
+                }
             }
             catch (Exception)
             {
                 doc.Save(FileFolder.Text + "\\" + fileName);
+            }
+            finally
+            {
+                if (webResponse != null)
+                    webResponse.Close();
             }
         }
 

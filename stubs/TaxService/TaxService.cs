@@ -1,10 +1,12 @@
 // Stand-in for the tax authority's web service that MainForm.SendFile posts to, which can't be
 // reached from here. It listens on 127.0.0.1, checks the Basic credentials, takes the part named
-// "file" of the multipart/form-data body, unzips its MYF.xml entry (UTF-16) and keeps a document
-// of packages in its output folder under the part's file name.
+// "file" of the multipart/form-data body (every part before it must have its headers), unzips its
+// MYF.xml entry, reads it in the encoding that its declaration names, and keeps a document of
+// packages whose afm elements are 9 digits in its output folder under the part's file name.
 // Run: mono TaxService.exe PORT USER PASSWORD OUTPUT_FOLDER
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -80,11 +82,16 @@ namespace TaxService
             try
             {
                 byte[] zipped = FilePart(body.ToArray(), request.ContentType, out fileName);
-                XDocument doc = XDocument.Parse(Unzip(zipped));
+                XDocument doc = Unzip(zipped);
                 XElement package = doc.Root.Name == "packages" ? doc.Root.Element("package") : null;
                 if (package == null || package.Attribute("actor_afm") == null || package.Attribute("year") == null || package.Attribute("month") == null)
                 {
                     throw new InvalidDataException("no package with actor_afm, year and month");
+                }
+                XElement badAfm = doc.Descendants("afm").FirstOrDefault(a => !Regex.IsMatch(a.Value, "^[0-9]{9}$"));
+                if (badAfm != null)
+                {
+                    throw new InvalidDataException("afm " + badAfm.Value + " is not 9 digits");
                 }
 
                 File.WriteAllText(Path.Combine(folder, Path.GetFileName(fileName)), doc.ToString());
@@ -121,18 +128,19 @@ namespace TaxService
                 }
 
                 int headersAt = IndexOf(body, headersEnd, start);
-                if (headersAt >= 0 && headersAt < next)
+                if (headersAt < 0 || headersAt > next)
                 {
-                    string headers = Encoding.UTF8.GetString(body, start, headersAt - start);
-                    Match disposition = Regex.Match(headers, "Content-Disposition:[^\r\n]*[;\\s]name=\"file\"[^\r\n]*", RegexOptions.IgnoreCase);
-                    if (disposition.Success)
-                    {
-                        fileName = Regex.Match(disposition.Value, "filename=\"([^\"]*)\"").Groups[1].Value;
-                        int contentStart = headersAt + headersEnd.Length;
-                        byte[] content = new byte[next - 2 - contentStart];
-                        Array.Copy(body, contentStart, content, 0, content.Length);
-                        return content;
-                    }
+                    throw new InvalidDataException("a part without headers");
+                }
+                string headers = Encoding.UTF8.GetString(body, start, headersAt - start);
+                Match disposition = Regex.Match(headers, "Content-Disposition:[^\r\n]*[;\\s]name=\"file\"[^\r\n]*", RegexOptions.IgnoreCase);
+                if (disposition.Success)
+                {
+                    fileName = Regex.Match(disposition.Value, "filename=\"([^\"]*)\"").Groups[1].Value;
+                    int contentStart = headersAt + headersEnd.Length;
+                    byte[] content = new byte[next - 2 - contentStart];
+                    Array.Copy(body, contentStart, content, 0, content.Length);
+                    return content;
                 }
                 at = next;
             }
@@ -156,7 +164,7 @@ namespace TaxService
             return -1;
         }
 
-        private static string Unzip(byte[] zipped)
+        private static XDocument Unzip(byte[] zipped)
         {
             using (ZipFile zip = new ZipFile(new MemoryStream(zipped)))
             {
@@ -165,10 +173,7 @@ namespace TaxService
                 {
                     throw new InvalidDataException("no MYF.xml in the zip");
                 }
-                using (StreamReader reader = new StreamReader(zip.GetInputStream(entry), Encoding.Unicode))
-                {
-                    return reader.ReadToEnd();
-                }
+                return XDocument.Load(zip.GetInputStream(entry));
             }
         }
 

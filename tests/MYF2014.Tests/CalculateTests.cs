@@ -32,7 +32,7 @@ namespace MYF2014.Tests
                 Doc("Invoice", "ΤΔΑ", 102, "2026-11-03", 2480, 480, 1, "800000002"),
                 form => Click(form, "Calculate_Click", "2026-10-01", "2026-11-30", true));
 
-            Assert.Equal(new[] { OurAfm + "_2026_10.xml", OurAfm + "_2026_11.xml" }, Directory.GetFiles(folder).Select(Path.GetFileName).OrderBy(f => f));
+            Assert.Equal(new[] { OurAfm + "_2026_10.xml", OurAfm + "_2026_11.xml" }, Directory.GetFiles(folder, OurAfm + "_*.xml").Select(Path.GetFileName).OrderBy(f => f));
             XmlDocument october = Month(folder, 2026, 10);
             XmlElement package = (XmlElement)october.SelectSingleNode("/packages/package");
             Assert.Equal(new[] { "0", "2026", "10", OurAfm }, new[] { "branch", "year", "month", "actor_afm" }.Select(package.GetAttribute));
@@ -94,6 +94,30 @@ namespace MYF2014.Tests
         }
 
         [Fact]
+        public void GroupedModeWritesTheCreditsOfAMonthWithoutInvoicesOrReceipts()
+        {
+            string folder = Run(
+                Doc("CreditInvoice", "ΠΙΣ", 3, "2026-10-20", 124, 24, 1, "800000001") +
+                Doc("ReceiveCreditInvoice", "ΠΑΛ", 4, "2026-10-23", 12, 2, 1, "") +
+                Doc("CreditDisc", "ΠΕΚ", 12, "2026-10-27", 62, 12, 0, "094000002"),
+                form => Click(form, "Calculate_Click", "2026-10-01", "2026-10-31", false));
+
+            XmlDocument october = Month(folder, 2026, 10);
+            Assert.Equal(new[] { "afm=800000001|amount=124|tax=24|invoices=1|note=credit|date=2026-10-27" }, Lines(october, "//groupedRevenues/revenue"));
+            Assert.Equal(new[] { "cashreg_id=|amount=-12|tax=-2|date=2026-10-27" }, Lines(october, "//groupedCashRegisters/cashregister"));
+            Assert.Equal(new[] { "afm=094000002|amount=62|tax=12|invoices=1|note=credit|date=2026-10-27|nonObl=0" }, Lines(october, "//groupedExpenses/expense"));
+        }
+
+        [Fact]
+        public void ARangeWithoutDocumentsWritesNoFile()
+        {
+            string folder = Run(Doc("Invoice", "ΤΔΑ", 1, "2026-10-05", 500, 96, 1, "800000001"),
+                form => Click(form, "Calculate_Click", "2026-11-01", "2026-11-30", false));
+
+            Assert.Empty(Directory.GetFiles(folder, OurAfm + "_*.xml"));
+        }
+
+        [Fact]
         public void ThresholdCancelledPartylessAndNamelessDocumentsAreLeftOut()
         {
             string folder = Run(
@@ -122,7 +146,7 @@ namespace MYF2014.Tests
                 Doc("Invoice", "ΤΔΑ", 4, "2027-01-02", 800, 192, 1, "800000001"),
                 form => Click(form, "Calculate_Click", "2026-10-31", "2027-01-02", false));
 
-            Assert.Equal(3, Directory.GetFiles(folder).Length);
+            Assert.Equal(3, Directory.GetFiles(folder, OurAfm + "_*.xml").Length);
             Assert.Equal(new[] { "afm=800000001|amount=200|tax=48|invoices=1|note=normal|date=2026-10-31" }, Lines(Month(folder, 2026, 10), "//revenue"));
             Assert.Equal(new[] { "afm=800000001|amount=400|tax=96|invoices=1|note=normal|date=2026-11-01" }, Lines(Month(folder, 2026, 11), "//revenue"));
             Assert.Equal(new[] { "afm=800000001|amount=800|tax=192|invoices=1|note=normal|date=2027-01-02" }, Lines(Month(folder, 2027, 1), "//revenue"));

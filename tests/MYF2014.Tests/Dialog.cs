@@ -14,8 +14,8 @@ namespace MYF2014.Tests
 {
     /// <summary>
     /// Opens the plug-in as the host does, through ViewMainForm.View, and runs a job on the shown
-    /// form. The host's data file is written from the given documents, and the monthly files land
-    /// in a "c:" folder of a new working directory.
+    /// form. The host's data file is written into a new working directory from the given documents.
+    /// The monthly files land in the Documents folder, cleared of our earlier ones first.
     /// </summary>
     static class Dialog
     {
@@ -24,7 +24,9 @@ namespace MYF2014.Tests
         public static string Run(string taxDocs, Action<MainForm> job)
         {
             string work = TempPath();
-            Directory.CreateDirectory(Path.Combine(work, "c:"));
+            string documents = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+            Directory.CreateDirectory(work);
+            Array.ForEach(Directory.GetFiles(documents, OurAfm + "_*.xml"), File.Delete);
             Environment.CurrentDirectory = work;
             File.WriteAllText("host.xml", "<Host><Company TaxRegNum=\"" + OurAfm + "\" />" +
                 "<Supplier afm=\"094000001\" ProduceMYF=\"1\" /><Supplier afm=\"094000002\" ProduceMYF=\"0\" />" + taxDocs + "</Host>");
@@ -50,7 +52,7 @@ namespace MYF2014.Tests
             {
                 ExceptionDispatchInfo.Capture(failure).Throw();
             }
-            return Path.Combine(work, "c:");
+            return documents;
         }
 
         public static string Doc(string kind, string name, int number, string date, double total, double vat, int forSale, string party, string canceled = "")

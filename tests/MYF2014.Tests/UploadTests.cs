@@ -19,7 +19,7 @@ namespace MYF2014.Tests
             Doc("Invoice", "ΤΔΑ", 101, "2026-10-05", 1240, 240, 1, "800000001") +
             Doc("Invoice", "ΤΔΑ", 102, "2026-11-03", 2480, 480, 1, "800000002");
 
-        private static string Upload(string password, string chosenFolder, string received)
+        private static string Upload(string documents, string password, string chosenFolder, string received, int uploads = 1)
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -35,12 +35,15 @@ namespace MYF2014.Tests
             Console.SetOut(output);
             try
             {
-                Run(Documents, form =>
+                Run(documents, form =>
                 {
                     Get<TextBox>(form, "FileFolder").Text = chosenFolder;
                     Get<TextBox>(form, "user").Text = "user1";
                     Get<TextBox>(form, "password").Text = password;
-                    Click(form, "UploadBtn_Click", "2026-10-01", "2026-11-30", true);
+                    for (int i = 0; i < uploads; i++)
+                    {
+                        Click(form, "UploadBtn_Click", "2026-10-01", "2026-11-30", true);
+                    }
                 });
             }
             finally
@@ -57,17 +60,17 @@ namespace MYF2014.Tests
         }
 
         [Fact]
-        public void TheServiceKeepsEachMonthsFileAndTheIdIsShown()
+        public void TheServiceKeepsEachMonthsFileAndTheIdIsShownOncePerUpload()
         {
             string chosen = TempPath();
             string received = TempPath();
 
-            string output = Upload("secret", chosen, received);
+            string output = Upload(Documents, "secret", chosen, received, 2);
 
             Assert.Equal(new[] { OurAfm + "_2026_10.xml", OurAfm + "_2026_11.xml" }, Names(received));
             Assert.Contains("<afm>800000002</afm>", File.ReadAllText(Path.Combine(received, OurAfm + "_2026_11.xml")));
-            Assert.Contains("OK. ID: 1", output);
-            Assert.Contains("OK. ID: 2", output);
+            Assert.Contains("OK. ID: 4", output);
+            Assert.DoesNotContain("OK. ID: 5", output);
             Assert.Empty(Names(chosen));
         }
 
@@ -77,11 +80,23 @@ namespace MYF2014.Tests
             string chosen = TempPath();
             string received = TempPath();
 
-            string output = Upload("wrong", chosen, received);
+            string output = Upload(Documents, "wrong", chosen, received);
 
             Assert.Equal(new[] { OurAfm + "_2026_10.xml", OurAfm + "_2026_11.xml" }, Names(chosen));
             Assert.Empty(Names(received));
             Assert.DoesNotContain("OK. ID", output);
+        }
+
+        [Fact]
+        public void AMonthThatTheServiceRejectsIsSavedIntoTheChosenFolder()
+        {
+            string chosen = TempPath();
+            string received = TempPath();
+
+            Upload(Documents + Doc("Invoice", "ΤΔΑ", 103, "2026-11-04", 620, 120, 1, "80000"), "secret", chosen, received);
+
+            Assert.Equal(new[] { OurAfm + "_2026_10.xml" }, Names(received));
+            Assert.Equal(new[] { OurAfm + "_2026_11.xml" }, Names(chosen));
         }
     }
 }
