@@ -108,14 +108,9 @@ namespace MYF2014
             XmlNode packageNode = null;
 
             //Debug
-            var totalRecords = sortedTaxDocs.Count();
-            var sortCount = 0;
             foreach (ITaxDoc taxDoc in sortedTaxDocs)
             {
-                var taxDocName = taxDoc.Name;
-                sortCount += 1;
-
-                Console.WriteLine(taxDocName + " - " + taxDoc.TaxDocNumber);
+                Console.WriteLine(taxDoc.Name + " - " + taxDoc.TaxDocNumber);
             }
 
             foreach (ITaxDoc taxDoc in sortedTaxDocs)
@@ -159,9 +154,6 @@ namespace MYF2014
                 LastValidDate = taxDoc.TaxDocDate;
 
                 IPayTaxDoc payTaxDoc = taxDoc as IPayTaxDoc;
-
-                var taxDocName = taxDoc.Name;
-                var taxDocNum = taxDoc.TaxDocNumber;
 
                 // Only documents whose Total is at least the entered threshold are counted. If the
                 // text does not parse, the threshold stays 0, so every non-negative total passes.
@@ -814,20 +806,12 @@ namespace MYF2014
         /// </summary>
         private void FillUpList()
         {
-            double invItems = 0.00;
-            double invTotal = 0.00;
-            double invVat = 0.00;
-
             foreach (KeyValuePair<string, double> pair in InvoicesTotal)
             {
                 ListViewItem fillUpList = new ListViewItem("Τιμολόγια Χρεωστικά");
                 fillUpList.SubItems.Add(pair.Key);
                 fillUpList.SubItems.Add(InvoicesItems[pair.Key].ToString());
                 fillUpList.SubItems.Add(pair.Value.ToString());
-
-                invItems += InvoicesItems[pair.Key];
-                invTotal += pair.Value;
-                invVat += InvoicesVat[pair.Key];
 
                 fillUpList.SubItems.Add(InvoicesVat[pair.Key].ToString());
                 TaxDocList.Items.Add(fillUpList);
@@ -841,10 +825,6 @@ namespace MYF2014
                 fillUpList.SubItems.Add(pair.Value.ToString());
                 fillUpList.SubItems.Add(CreditsVat[pair.Key].ToString());
 
-                invItems += CreditsItems[pair.Key];
-                invTotal += pair.Value;
-                invVat += CreditsVat[pair.Key];
-
                 TaxDocList.Items.Add(fillUpList);
             }
 
@@ -855,10 +835,6 @@ namespace MYF2014
                 fillUpList.SubItems.Add(ReceitpsItems[pair.Key].ToString());
                 fillUpList.SubItems.Add(String.Format("{0:N2}", pair.Value));
                 fillUpList.SubItems.Add(String.Format("{0:N2}", ReceitpsVat[pair.Key]));
-
-                invItems += ReceitpsItems[pair.Key];
-                invTotal += pair.Value;
-                invVat += ReceitpsVat[pair.Key];
 
                 TaxDocList.Items.Add(fillUpList);
             }
@@ -960,7 +936,6 @@ namespace MYF2014
                 FillUpList();
             }
 
-            var tempPath = Environment.GetEnvironmentVariable("temp");
             var xlSheetName = saveFd.FileName;
             var fi = new FileInfo(xlSheetName);
             // An existing file is deleted so EPPlus creates a new workbook instead of opening the
